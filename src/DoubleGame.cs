@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class DoubleGame : MonoBehaviour
+{
+	public GameObject[] doubleGameIcons;
+
+	/// <summary>
+	/// Re-applies the shared flag on every enable, so the icons follow MiniGameManager.doubleGame
+	/// each time this panel is shown.
+	/// </summary>
+	private void OnEnable()
+	{
+		GameObject[] array = doubleGameIcons;
+		for (int i = 0; i < array.Length; i++)
+		{
+			array[i].SetActive(MiniGameManager.doubleGame);
+		}
+	}
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class TempTextScores : MonoBehaviour {
+
+	public Text text;
+	public ParameterTypes parameterType;
+
+	public TempTextScores ()
+	{
+		
+	}
+
+	private void Update () {
+		// Both checks test Mood, so the second text always overwrites the first.
+		if(parameterType == ParameterTypes.Mood)
+			text.text = "Total score: " + ParameterManager.Coins.ToString();
+		if(parameterType == ParameterTypes.Mood)
+			text.text = "Total mood: " + ParameterManager.Mood.ToString();
+		
+	}
+}
