@@ -1,0 +1,12 @@
+/// <summary>
+/// The six mini-games, in the order of their descriptions.
+/// </summary>
+public enum MiniGameName
+{
+    fruitJumping,
+    colorJumping,
+    swingJumping,
+    snowHopper,
+    zigZag,
+    pipesAnimals
+}
