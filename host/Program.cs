@@ -46,7 +46,7 @@ public static class Program
                     Input.mousePosition = new Vector3(float.Parse(argument, CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0f);
                     return;
                 case "show":
-                    foreach (GameObject go in Find(argument ?? "/", true).Take(1))
+                    foreach (GameObject go in Find(argument ?? "/", true).Take(argument == null || argument == "/" ? int.MaxValue : 1))
                     {
                         Show(go, string.Empty);
                     }
@@ -71,7 +71,11 @@ public static class Program
                 default:
                     foreach (GameObject go in Find(words[0], false))
                     {
-                        if (argument == "onClick" && go.GetComponent<Button>() != null)
+                        if (go.GetComponent<Button>() != null && !go.GetComponent<Button>().enabled)
+                        {
+                            EngineLoop.Out.WriteLine(words[0] + " is disabled");
+                        }
+                        else if (argument == "onClick" && go.GetComponent<Button>() != null)
                         {
                             go.GetComponent<Button>().onClick.Invoke();
                         }

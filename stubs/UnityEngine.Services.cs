@@ -215,8 +215,8 @@ namespace UnityEngine
 
         public void Stop()
         {
+            if (isPlaying) EngineLoop.Out.WriteLine("♪ stop " + clip.name);
             startTime = float.NegativeInfinity;
-            EngineLoop.Out.WriteLine("♪ stop " + clip?.name);
         }
 
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position) => EngineLoop.Out.WriteLine("♪ " + clip?.name);
