@@ -32,8 +32,8 @@ public class BubblesMaker : MonoBehaviour
     }
     void OnTriggerStay2D(Collider2D collision)
     {
-        // timer only grows through IncreaseTimer. With "<=", a max of 30 allows 31 bubbles.
-        if (timer >= spawnTimer && bubblesCounter <= bubblesMaxCount)
+        // timer only grows through IncreaseTimer. At most bubblesMaxCount bubbles live at once.
+        if (timer >= spawnTimer && bubblesCounter < bubblesMaxCount)
         {
             randomX = Random.Range(-randomXY, randomXY);
             randomY = Random.Range(-randomXY, randomXY);
@@ -58,8 +58,6 @@ public class BubblesMaker : MonoBehaviour
         var bblScrpts = FindObjectsOfType<BubblesScript>();
         foreach (var item in bblScrpts)
         {
-            // The counter is reset only when at least one bubble is found.
-            bubblesCounter = 0;
             Destroy(item.gameObject);
         }
     }

@@ -263,8 +263,8 @@ public class NotifyController : MonoBehaviour
     }
 
     /// <summary>
-    /// timer is in seconds from now. Any timer below 30,240,000 s that lands from 22:00 through
-    /// 09:59 is moved to 09:00.
+    /// timer is in seconds from now. Any timer below 30,240,000 s that lands from 22:00 until
+    /// 09:00 is moved to 09:00.
     /// </summary>
     public void CreateNotification(int id, long timer, int titleId, int textId)
     {
@@ -277,7 +277,7 @@ public class NotifyController : MonoBehaviour
             DateTime recievingDate = currentData.AddSeconds(timer);
             Debug.Log("recievingDate: " + recievingDate);
 
-            if (recievingDate.Hour >= 22 || recievingDate.Hour <= 9)
+            if (recievingDate.Hour >= 22 || recievingDate.Hour < 9)
             {
                 // 09:00 on the same calendar day as the delivery. For a late-evening delivery that
                 // time is already past, which the next check handles.

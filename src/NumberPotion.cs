@@ -24,8 +24,7 @@ public class NumberPotion : MonoBehaviour
             ParameterManager.Health += ParameterManager.HasPotion(gameObject.name, "health");
             ParameterManager.Energy += ParameterManager.HasPotion(gameObject.name, "energy");
             ParameterManager.Mood += ParameterManager.HasPotion(gameObject.name, "mood");
-            // Hygiene is read through HasFoodToInt, while the other stats use HasPotion.
-            ParameterManager.Hygiene += ParameterManager.HasFoodToInt(gameObject.name, "hygiene");
+            ParameterManager.Hygiene += ParameterManager.HasPotion(gameObject.name, "hygiene");
             ParameterManager.IncreaseExperience();
             DataSaver.Save(gameObject.name, DataSaver.GetValueToInt(gameObject.name) - 1);
             MainSoundManager.MakePotionSound();

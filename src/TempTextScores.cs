@@ -12,8 +12,7 @@ public class TempTextScores : MonoBehaviour {
 	}
 
 	private void Update () {
-		// Both checks test Mood, so the second text always overwrites the first.
-		if(parameterType == ParameterTypes.Mood)
+		if(parameterType == ParameterTypes.Score)
 			text.text = "Total score: " + ParameterManager.Coins.ToString();
 		if(parameterType == ParameterTypes.Mood)
 			text.text = "Total mood: " + ParameterManager.Mood.ToString();
