@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -29,6 +30,7 @@ public abstract class GameTest : IDisposable
 
     protected GameTest()
     {
+        CultureInfo.CurrentUICulture = new CultureInfo("en-US");
         Launch();
     }
 
