@@ -43,6 +43,7 @@ public abstract class GameTest : IDisposable
             field.Key.SetValue(null, value == null || value is string || value.GetType().IsValueType ? value : Activator.CreateInstance(value.GetType()));
         }
         AndroidNotification.pending.Clear();
+        OneSignal.subscribed = true;
         StoreStandIn.LetPay(false);
         EngineLoop.Out = output;
         Scenes.Start(Prefs);

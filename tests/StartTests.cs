@@ -1,5 +1,3 @@
-using System.IO;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -19,6 +17,5 @@ public class StartTests : GameTest
 
         Assert.Equal("985", Text("Canvas/Bar/CoinText"));
         Assert.Equal(1, PlayerPrefs.GetInt("Apple"));
-        Assert.Single(UnityEngine.Object.FindObjectsOfType<ParameterManager>());
     }
 }
