@@ -11,7 +11,7 @@ public static class OneSignal
 {
     public delegate void NotificationOpened(OSNotificationOpenedResult result);
 
-    public enum OSInFocusDisplayOption { None, InAppAlert, Notification }
+    public enum OSInFocusDisplayOption { None, Notification }
 
     public static OSInFocusDisplayOption inFocusDisplayType;
     public static string appId;
@@ -41,7 +41,7 @@ public static class OneSignal
 
 public static class AndroidNotification
 {
-    public enum NotificationExecuteMode { Inexact, Exact, ExactAndAllowWhileIdle }
+    public enum NotificationExecuteMode { Inexact }
 
     public class Pending
     {

@@ -19,7 +19,7 @@ namespace UnityEngine
         public static float fixedDeltaTime = 0.02f;
     }
 
-    public enum KeyCode { None, Escape, Space, Return, Backspace }
+    public enum KeyCode { None, Escape }
 
     public static class Input
     {
@@ -32,7 +32,7 @@ namespace UnityEngine
         public static void Press(KeyCode key) => keysDown.Add(key);
     }
 
-    public enum ScreenOrientation { Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+    public enum ScreenOrientation { Portrait }
 
     public static class Screen
     {
@@ -121,7 +121,7 @@ namespace UnityEngine
         }
     }
 
-    public enum SystemLanguage { Belarusian, English, Russian, Ukrainian, Unknown }
+    public enum SystemLanguage { Belarusian, English, Russian, Ukrainian }
 
     public static class Application
     {

@@ -47,6 +47,9 @@ public class PanelJobTests : GameTest
         Run("mouse 900 500", "Canvas/Shop/Wardrobe/Glasses ChangeClothes", "wait 1");
         Assert.True(Find("Canvas/Shop/Wardrobe/Open").activeSelf);
         Assert.Equal("100", Text("Canvas/Shop/Wardrobe/Open/Price"));
+        Run("Canvas/Shop/Wardrobe OpenButton", "wait 0.04");
+        Assert.Equal((800, 2), (ParameterManager.Coins, PlayerPrefs.GetInt("glasses_2")));
+        Assert.True(Find("Canvas/Shop/Wardrobe/Buy").activeSelf);
     }
 
     [Fact]
@@ -154,10 +157,13 @@ public class PanelJobTests : GameTest
         Run("Game SetDoubleCoins", "Game SetDoubleCoins");
         Assert.Equal(1040, ParameterManager.Coins);
         Assert.Equal("80", Text("Game/coins"));
+        ParameterManager.Experience = ParameterManager.MaxExperience;
+        Run("wait 0.04");
 
         Run("Game/Back onClick", "wait 0.1");
         Assert.True(Find("Canvas/MiniGames").activeSelf);
         Assert.False(Find("Room").activeSelf);
+        Assert.True(Find("Canvas/LevelUp").activeSelf);
         Assert.Equal(0, ScoresObserver.coins);
         Assert.Single(Object.FindObjectsOfType<MainSoundManager>());
     }

@@ -125,7 +125,9 @@ public class RoomJobTests : GameTest
     [Fact]
     public void Job09_SoapMakesBubblesThatRaiseHygieneAndAWashGivesExperience()
     {
-        Run("open Canvas/Bath", "Canvas/Bath/Soap IncreaseTimer 1", "Canvas/Bath/Soap OnTriggerStay2D Room/Fox");
+        Run("open Canvas/Bath", "Room/Fox OnTriggerEnter2D Canvas/Bath/Soap");
+        Assert.Contains("animation_fox_touching", Skeleton);
+        Run("Canvas/Bath/Soap IncreaseTimer 1", "Canvas/Bath/Soap OnTriggerStay2D Room/Fox");
         var bubble = Get<SpriteRenderer>("Room/Bubble(Clone)");
         Assert.Contains("♪ soapingSound", Printed());
         float alpha = bubble.color.a, hygiene = ParameterManager.Hygiene;
