@@ -23,7 +23,7 @@ public static class Program
         Application.Quit();
     }
 
-    /// <summary>Runs one command; each but wait, mouse and show is followed by one frame.</summary>
+    /// <summary>Runs one command; each but wait, mouse, show and quit is followed by one frame.</summary>
     public static void Run(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
