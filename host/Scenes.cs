@@ -126,21 +126,21 @@ public static class Scenes
         // The managers: one root, kept over scene loads; a second load's copy destroys itself.
         var managers = new GameObject("ProjectManagers");
         managers.AddComponent<ProjectManagers>();
-        Add<ParameterManager>(managers.transform, "ParameterManager");
-        Add<MiniGameManager>(managers.transform, "MiniGameManager");
-        var settings = Add<SettingsManager>(managers.transform, "SettingsManager");
-        Add<ScoresObserver>(managers.transform, "ScoresObserver");
-        Add<NotifyController>(managers.transform, "NotifyController");
-        Add<OneSignalController>(managers.transform, "OneSignalController");
-        Add<Purchaser>(managers.transform, "Purchaser");
-        Add<PurchaseManager>(managers.transform, "PurchaseManager");
-        var sounds = Add<MainSoundManager>(managers.transform, "MainSoundManager");
+        Add<ParameterManager>(managers, "ParameterManager");
+        Add<MiniGameManager>(managers, "MiniGameManager");
+        var settings = Add<SettingsManager>(managers, "SettingsManager");
+        Add<ScoresObserver>(managers, "ScoresObserver");
+        Add<NotifyController>(managers, "NotifyController");
+        Add<OneSignalController>(managers, "OneSignalController");
+        Add<Purchaser>(managers, "Purchaser");
+        Add<PurchaseManager>(managers, "PurchaseManager");
+        var sounds = Add<MainSoundManager>(managers, "MainSoundManager");
         Clips(sounds);
         sounds.foksAudioSource = sounds.gameObject.AddComponent<AudioSource>();
         sounds.sourceTransform = sounds.transform;
         sounds.startTiredSuond = sounds.startSadSuond = 0.11f;
         sounds.endTiredSuond = sounds.endSadSuond = 3f;
-        var music = Add<AudioSource>(managers.transform, "SoundtrackScript");
+        var music = Add<AudioSource>(managers, "SoundtrackScript");
         music.gameObject.AddComponent<SoundtrackScript>();
         music.clip = new AudioClip { name = "soundtrack" };
         music.loop = true;
@@ -264,7 +264,7 @@ public static class Scenes
                 names.Add(buy.Name);
                 var block = item.AddComponent<Block>();
                 block.Food = true;
-                block.BlockIcon = Child(item.transform, "Lock", false);
+                block.BlockIcon = Child(item, "Lock", false);
                 block.LevelOpen = Add<Text>(block.BlockIcon, "Level");
                 item.AddComponent<Button>();
             }
@@ -294,7 +294,7 @@ public static class Scenes
         clothesButtons.foksAnimation = skeleton;
         clothesButtons.foksInShopAnimation = Add<SkeletonAnimation>(wardrobe, "Preview");
         clothesButtons.needMoneyMenu = needMoney;
-        GameObject[] actions = { Child(wardrobe.transform, "PutOn"), Child(wardrobe.transform, "TakeOff"), Child(wardrobe.transform, "Open"), Child(wardrobe.transform, "Buy") };
+        GameObject[] actions = { Child(wardrobe, "PutOn"), Child(wardrobe, "TakeOff"), Child(wardrobe, "Open"), Child(wardrobe, "Buy") };
         clothesButtons.priceOpenButton = Add<Text>(actions[2], "Price");
         clothesButtons.priceBuyButton = Add<Text>(actions[3], "Price");
         var clothes = new List<ClothesObject>();
@@ -326,7 +326,7 @@ public static class Scenes
 
         var coinTab = Child(shopPanel, "Coins", false);
         shopLabels.Add(Add<Text>(coinTab, "Label"));
-        coinTab.AddComponent<DoubleGame>().doubleGameIcons = new[] { Child(coinTab.transform, "X2") };
+        coinTab.AddComponent<DoubleGame>().doubleGameIcons = new[] { Child(coinTab, "X2") };
         var coinLabels = new List<Text>();
         foreach (string title in Items("coin").Where(e => e.Attribute("RUB") != null).Select(e => e.Value))
         {
@@ -346,7 +346,7 @@ public static class Scenes
         foodLabels.Add(Add<Text>(feeding, "Label"));
         var foodObserver = feeding.AddComponent<FoodObserver>();
         Wire(foodObserver);
-        foodObserver.withoutFood = Child(feeding.transform, "Empty", false);
+        foodObserver.withoutFood = Child(feeding, "Empty", false);
         for (int c = 0; c < Categories.Length; c++)
         {
             GameObject[] items = foods.Skip(c * 8).Take(8).Select(food =>
@@ -367,7 +367,7 @@ public static class Scenes
         var potions = Child(canvas, "Potions", false);
         var potionObserver = potions.AddComponent<PotionObserver>();
         Wire(potionObserver);
-        potionObserver.withoutPotion = Child(potions.transform, "Empty", false);
+        potionObserver.withoutPotion = Child(potions, "Empty", false);
         potionObserver.arrayPotions = Potions.Select(potion =>
         {
             var item = Child(potions.transform, potion, false);
@@ -380,14 +380,14 @@ public static class Scenes
 
         // The bath: the bucket, the soap that makes bubbles, and the bubble prefab.
         var bath = Child(canvas, "Bath", false);
-        var bucket = Child(bath.transform, "Bucket");
+        var bucket = Child(bath, "Bucket");
         bucket.AddComponent<Canvas>();
         var washing = bucket.AddComponent<WashingScript>();
-        washing.dribbleParticle = Child(bucket.transform, "Dribble");
-        washing.dribbleArea = Child(bucket.transform, "DribbleArea");
+        washing.dribbleParticle = Child(bucket, "Dribble");
+        washing.dribbleArea = Child(bucket, "DribbleArea");
         washing.dribbleArea.tag = "washing";
         washing.dribbleArea.AddComponent<Collider2D>();
-        washing.dribbleArea3d = Child(bucket.transform, "DribbleArea3d");
+        washing.dribbleArea3d = Child(bucket, "DribbleArea3d");
         var bubble = EngineLoop.Prefab(new GameObject("Bubble"));
         bubble.AddComponent<Collider2D>();
         var bubbleScript = bubble.AddComponent<BubblesScript>();
@@ -397,7 +397,7 @@ public static class Scenes
         bubbleScript.maxTimer = 3f;
         bubbleScript.minTransparence = 0.6f;
         bubbleScript.maxTransparence = 1f;
-        var soap = Child(bath.transform, "Soap");
+        var soap = Child(bath, "Soap");
         soap.tag = "washing";
         soap.AddComponent<Collider2D>();
         var maker = soap.AddComponent<BubblesMaker>();
@@ -433,7 +433,7 @@ public static class Scenes
             var loader = Add<SceneLoader>(menu, char.ToUpperInvariant(game.ToString()[0]) + game.ToString().Substring(1));
             gameLabels.Add(Add<Text>(loader, "Label"));
         }
-        Click(Child(menu.transform, "Back"), () => menu.SetActive(false), () => room.SetActive(true), () => settingsButton.SetActive(true));
+        Click(Child(menu, "Back"), () => menu.SetActive(false), () => room.SetActive(true), () => settingsButton.SetActive(true));
 
         var play = Child(canvas, "PlayButton");
         var playRoom = play.AddComponent<PlayRoomButton>();
@@ -515,7 +515,7 @@ public static class Scenes
             line.parameterType = type;
         }
         var exit = game.AddComponent<ExitMenuScript>();
-        exit.exitMenu = Child(game.transform, "ExitMenu", false);
+        exit.exitMenu = Child(game, "ExitMenu", false);
         exit.exitTitle = Add<Text>(exit.exitMenu, "Title");
         exit.exitText = Add<Text>(exit.exitMenu, "Text");
         var back = Add<SceneLoader>(game, "Back");
