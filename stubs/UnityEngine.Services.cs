@@ -252,8 +252,6 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        public static int activeScene { get; internal set; } = -1;
-
         /// <summary>At the end of the frame, every object not kept by DontDestroyOnLoad goes and the host builds the scene.</summary>
         public static void LoadScene(int sceneBuildIndex) => EngineLoop.LoadScene(sceneBuildIndex);
     }
