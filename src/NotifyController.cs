@@ -264,7 +264,7 @@ public class NotifyController : MonoBehaviour
 
     /// <summary>
     /// timer is in seconds from now. Any timer below 30,240,000 s that lands from 22:00 until
-    /// 09:00 is moved to 09:00.
+    /// 09:00 is moved to the next 09:00.
     /// </summary>
     public void CreateNotification(int id, long timer, int titleId, int textId)
     {
@@ -279,15 +279,15 @@ public class NotifyController : MonoBehaviour
 
             if (recievingDate.Hour >= 22 || recievingDate.Hour < 9)
             {
-                // 09:00 on the same calendar day as the delivery. For a late-evening delivery that
-                // time is already past, which the next check handles.
+                // 09:00 on the same calendar day as the delivery; a late-evening delivery takes the
+                // next day's, which the next check handles.
                 DateTime currectDate = new DateTime(recievingDate.Year, recievingDate.Month, recievingDate.Day, 9, 0, 0);
                 Debug.Log("currectDate: " + currectDate);
                 timer = (long)(currectDate - currentData).TotalSeconds;
-                if (timer <= 0)
+                if (recievingDate.Hour >= 22)
                 {
-                    // 23:00 today becomes 09:00 tomorrow. An early-morning delivery still uses the
-                    // same morning.
+                    // 23:00 on any day becomes 09:00 of the day after. An early-morning delivery
+                    // still uses the same morning.
                     timer = (long)(currectDate.AddDays(1) - currentData).TotalSeconds;
                     Debug.Log("currectCurrectDate: " + currectDate.AddDays(1));
                 }

@@ -175,7 +175,7 @@ public class RuleTests : GameTest
         Assert.False(AndroidNotification.pending.ContainsKey(401));
 
         DateTime tomorrow = DateTime.Today.AddDays(1);
-        foreach (var (due, expected) in new[] { (9.5, 9.5), (8.0, 9.0) })
+        foreach (var (due, expected) in new[] { (9.5, 9.5), (8.0, 9.0), (23.0, 33.0) })
         {
             long timer = (long)(tomorrow.AddHours(due) - DateTime.Now).TotalSeconds;
             Run($"ProjectManagers/NotifyController CreateNotification 105 {timer} 1 1");
