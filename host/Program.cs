@@ -79,7 +79,8 @@ public static class Program
                         {
                             go.GetComponent<Button>().onClick.Invoke();
                         }
-                        else if (!EngineLoop.Send(go, argument, words.Skip(2).ToArray<object>()))
+                        else if (!(argument.StartsWith("On") || go.GetComponents<MonoBehaviour>().Any(c => c.GetType().GetMethods().Any(m => m.Name == argument)))
+                            || !EngineLoop.Send(go, argument, words.Skip(2).ToArray<object>()))
                         {
                             EngineLoop.Out.WriteLine("no script on " + words[0] + " takes " + argument);
                         }

@@ -11,7 +11,7 @@ public static class OneSignal
 {
     public delegate void NotificationOpened(OSNotificationOpenedResult result);
 
-    public enum OSInFocusDisplayOption { None, Notification }
+    public enum OSInFocusDisplayOption { Notification }
 
     public static OSInFocusDisplayOption inFocusDisplayType;
     public static string appId;

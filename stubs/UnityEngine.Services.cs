@@ -19,7 +19,7 @@ namespace UnityEngine
         public static float fixedDeltaTime = 0.02f;
     }
 
-    public enum KeyCode { None, Escape }
+    public enum KeyCode { Escape }
 
     public static class Input
     {
@@ -101,7 +101,6 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) => Get(key, 'i') is string s ? int.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0f) => Get(key, 'f') is string s ? float.Parse(s, CultureInfo.InvariantCulture) : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Get(key, 's') ?? defaultValue;
-        public static void DeleteAll() => Values.Clear();
 
         public static void Save() =>
             File.WriteAllLines(path, Values.Select(kv => kv.Key + "\t" + kv.Value.type + "\t" + kv.Value.value.Replace("\n", " ")));

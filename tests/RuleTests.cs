@@ -222,8 +222,9 @@ public class RuleTests : GameTest
     [Fact]
     public void Purchaser_PaysEachProductOnceTheStorePaysAndNothingWhenItDeclines()
     {
-        Run("open Canvas/Shop", "open Canvas/Shop/Coins", "Canvas/Shop/Coins/Pack_10000 onClick");
+        Run("open Canvas/Shop", "open Canvas/Shop/Coins", "Canvas/Shop/Coins/Pack_10000 onClick", "ProjectManagers/Purchaser PurchasePack ru.lordatec.foks.pack_500");
         Assert.Equal(1000, ParameterManager.Coins);
+        Assert.Contains("no script on ProjectManagers/Purchaser takes PurchasePack", Printed());
 
         StoreStandIn.LetPay(true);
         foreach (string pack in new[] { "Pack_500", "Pack_1000", "Pack_4000", "Pack_10000", "DisablingAdvertising", "DoubleGame" })
