@@ -23,7 +23,7 @@ public static class Program
         Application.Quit();
     }
 
-    /// <summary>Runs one command; each but wait, mouse, show and quit is followed by one frame.</summary>
+    /// <summary>Runs one command; each but wait, mouse, show and quit is followed by one frame, and by one more when that frame loaded a scene.</summary>
     public static void Run(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -93,7 +93,13 @@ public static class Program
             EngineLoop.Out.WriteLine("cannot run '" + line + "': " + e.Message);
             return;
         }
+        Scenes.Loaded = false;
         EngineLoop.Frame();
+        if (Scenes.Loaded)
+        {
+            // The player meets a new scene as the screen shows it, its scripts started.
+            EngineLoop.Frame();
+        }
     }
 
     private static List<GameObject> Find(string path, bool includeInactive)

@@ -47,8 +47,12 @@ public static class Scenes
         EngineLoop.Frame();
     }
 
+    /// <summary>Set when a scene is built; the host clears it.</summary>
+    public static bool Loaded;
+
     private static void Build(int scene)
     {
+        Loaded = true;
         if (scene == Room)
         {
             BuildRoom();
@@ -123,23 +127,16 @@ public static class Scenes
 
     private static void BuildRoom()
     {
-        // The managers: one root, kept over scene loads; a second load's copy destroys itself.
+        // The managers that keep themselves: one root, kept over scene loads; a second load's copy destroys itself.
         var managers = new GameObject("ProjectManagers");
         managers.AddComponent<ProjectManagers>();
         Add<ParameterManager>(managers, "ParameterManager");
         Add<MiniGameManager>(managers, "MiniGameManager");
-        var settings = Add<SettingsManager>(managers, "SettingsManager");
         Add<ScoresObserver>(managers, "ScoresObserver");
         Add<NotifyController>(managers, "NotifyController");
         Add<OneSignalController>(managers, "OneSignalController");
         Add<Purchaser>(managers, "Purchaser");
         Add<PurchaseManager>(managers, "PurchaseManager");
-        var sounds = Add<MainSoundManager>(managers, "MainSoundManager");
-        Clips(sounds);
-        sounds.foksAudioSource = sounds.gameObject.AddComponent<AudioSource>();
-        sounds.sourceTransform = sounds.transform;
-        sounds.startTiredSuond = sounds.startSadSuond = 0.11f;
-        sounds.endTiredSuond = sounds.endSadSuond = 3f;
         var music = Add<AudioSource>(managers, "SoundtrackScript");
         music.gameObject.AddComponent<SoundtrackScript>();
         music.clip = new AudioClip { name = "soundtrack" };
@@ -170,7 +167,6 @@ public static class Scenes
         var skeleton = Add<SkeletonAnimation>(fox, "Skeleton");
         skeleton.tag = "foksAnimation";
         clickFox.foksAnimation = skeleton;
-        sounds.foksSkeleton = skeleton;
         var spine = skeleton.gameObject.AddComponent<FoksSpineController>();
         spine.foksSkeleton = skeleton;
         spine.shouldCheck = true;
@@ -192,12 +188,20 @@ public static class Scenes
             Animation("animation_fox_tired", 0, false, 4f, Condition.tired), Animation("animation_fox_very_tired", 0, false, 4f, Condition.veryTired),
             Animation("animation_fox_sad", 0, false, 4f, Condition.sad), Animation("animation_fox_very_sad", 0, false, 4f, Condition.verySad)
         };
-        var night = Child(room, "Night");
+        var night = Child(room, "Night", false);
         var day = Child(room, "Day");
 
         // The screen.
         var canvas = EngineLoop.NewRect("Canvas");
         var canvasManager = canvas.AddComponent<CanvasManager>();
+        var settings = Add<SettingsManager>(canvas, "SettingsManager");
+        var sounds = Add<MainSoundManager>(canvas, "MainSoundManager");
+        Clips(sounds);
+        sounds.foksAudioSource = sounds.gameObject.AddComponent<AudioSource>();
+        sounds.sourceTransform = sounds.transform;
+        sounds.startTiredSuond = sounds.startSadSuond = 0.11f;
+        sounds.endTiredSuond = sounds.endSadSuond = 3f;
+        sounds.foksSkeleton = skeleton;
         var texts = canvas.AddComponent<TextManager>();
         var exit = canvas.AddComponent<ExitMenuScript>();
         Clips(canvas.AddComponent<LocalSounds>());
@@ -266,7 +270,7 @@ public static class Scenes
                 block.Food = true;
                 block.BlockIcon = Child(item, "Lock", false);
                 block.LevelOpen = Add<Text>(block.BlockIcon, "Level");
-                item.AddComponent<Button>();
+                Click(item, buy.Click);
             }
             typeof(TextManager).GetField(Categories[c].ToLowerInvariant() + "Buttons").SetValue(texts, names.ToArray());
         }
@@ -283,7 +287,7 @@ public static class Scenes
             buy.roomTransform = canvas.transform;
             buy.iconsPrefab = iconPrefab;
             buy.iconIndex = 2;
-            buy.gameObject.AddComponent<Button>();
+            Click(buy.gameObject, buy.Click);
             potionNames.Add(buy.Name);
             potionDescriptions.Add(Add<Text>(buy, "Description"));
         }
@@ -415,7 +419,7 @@ public static class Scenes
         settings.notificationIcon = Add<Image>(settingsPanel, "Notification");
         var settingsButton = Child(canvas, "SettingsButton");
         var sleepButton = Child(canvas, "SleepButton");
-        var wakeButton = Child(canvas, "WakeButton");
+        var wakeButton = Child(canvas, "WakeButton", false);
         Click(sleepButton, () => navigation.SleepClick(true), () => sleep.AssignSleepValues(true));
         Click(wakeButton, () => navigation.SleepClick(false), () => sleep.AssignSleepValues(false));
         sleep.activeObjects = new[] { night, wakeButton };

@@ -77,14 +77,14 @@ public class PanelJobTests : GameTest
     [Fact]
     public void Job15_SettingsToggleSoundMusicAndNotifications()
     {
-        Run("ProjectManagers/SettingsManager EnableSounds", "ProjectManagers/SettingsManager EnableMusic");
+        Run("Canvas/SettingsManager EnableSounds", "Canvas/SettingsManager EnableMusic");
         Assert.Equal(Color.grey, Get<Image>("Canvas/Settings/Sound").color);
         Assert.Equal(0, PlayerPrefs.GetInt("enableSound"));
         Assert.Equal(0f, Get<AudioSource>("ProjectManagers/SoundtrackScript").volume);
 
         Run("pause", "resume");
         Assert.NotEmpty(AndroidNotification.pending);
-        Run("ProjectManagers/SettingsManager EnableNotification");
+        Run("Canvas/SettingsManager EnableNotification");
         Assert.Empty(AndroidNotification.pending);
         Assert.False(OneSignal.subscribed);
     }
@@ -137,7 +137,7 @@ public class PanelJobTests : GameTest
         Run("open Canvas/Shop", "Canvas/Shop/Food/Fruit/Apple Click");
         Assert.Contains("♪ buyingSound0", Printed());
 
-        Run("ProjectManagers/SettingsManager EnableSounds", "Canvas/Shop/Food/Fruit/Apple Click");
+        Run("Canvas/SettingsManager EnableSounds", "Canvas/Shop/Food/Fruit/Apple Click");
         Assert.Equal(2, PlayerPrefs.GetInt("Apple"));
         Assert.DoesNotContain("♪", Printed());
     }
@@ -166,6 +166,19 @@ public class PanelJobTests : GameTest
         Assert.True(Find("Canvas/LevelUp").activeSelf);
         Assert.Equal(0, ScoresObserver.coins);
         Assert.Single(Object.FindObjectsOfType<MainSoundManager>());
+    }
+
+    [Fact]
+    public void Job19_TheRoomComesBackWholeAfterAMiniGame()
+    {
+        Run("Canvas/PlayButton ClickPlayRoomButton", "Canvas/MiniGames/FruitJumping LoadScene 1", "Game/Back onClick", "Canvas/MiniGames/Back onClick");
+        Assert.True(Find("Room/Day").activeSelf && Find("Canvas/SleepButton").activeSelf);
+        Assert.False(Find("Room/Night").activeSelf || Find("Canvas/WakeButton").activeSelf);
+
+        Run("Canvas/SettingsManager EnableSounds");
+        Assert.Equal(Color.grey, Get<Image>("Canvas/Settings/Sound").color);
+        Run("Canvas/SettingsManager EnableSounds", "open Canvas/Debug", "Canvas/Debug TestEnergy 80", "wait 10");
+        Assert.Contains("♪ foksTiredSound0", Printed());
     }
 
     [Fact]

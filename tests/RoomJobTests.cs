@@ -41,7 +41,7 @@ public class RoomJobTests : GameTest
     public void Job04_BuyingFoodTakesCoinsAddsStockAndRefusesLockedOrUnaffordable()
     {
         int price = ParameterManager.HasFoodToInt("Apple", "coins");
-        Run("open Canvas/Shop", "Canvas/Shop/Food/Fruit/Apple Click");
+        Run("open Canvas/Shop", "Canvas/Shop/Food/Fruit/Apple onClick");
 
         Assert.Equal(1000 - price, ParameterManager.Coins);
         Assert.True(ParameterManager.Experience > 0);
@@ -64,7 +64,7 @@ public class RoomJobTests : GameTest
     public void Job05_BuyingAPotionTakesCoinsAndAddsStock()
     {
         int price = ParameterManager.HasPotion("HealthSmall", "coins");
-        Run("open Canvas/Shop", "open Canvas/Shop/Potions", "Canvas/Shop/Potions/HealthSmall Click");
+        Run("open Canvas/Shop", "open Canvas/Shop/Potions", "Canvas/Shop/Potions/HealthSmall onClick");
 
         Assert.Equal(1000 - price, ParameterManager.Coins);
         Assert.Equal(1, PlayerPrefs.GetInt("HealthSmall"));
