@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using Spine.Unity;
@@ -9,15 +10,23 @@ public class RoomJobTests : GameTest
     private static string Skeleton => Get<SkeletonAnimation>("Room/Fox/Skeleton").state.ToString();
 
     [Fact]
-    public void Job02_StatsFallEveryHalfSecondAndPauseSavesThem()
+    public void Job02_StatsChangeEveryHalfSecondAwakeAndAsleepAndPauseSavesThem()
     {
-        Run("wait 1");
-        // 0.005 a tick awake
-        Assert.InRange(ParameterManager.Satiety, 54.985f, 54.999f);
+        // A tick's change of energy, satiety and mood, awake and asleep
+        foreach (var (asleep, energy, satiety, mood) in new[] { (false, -0.0015f, -0.005f, -0.003f), (true, 0.01f, -0.002f, -0.001f) })
+        {
+            ParameterManager.Sleep = asleep;
+            ParameterManager.Energy = ParameterManager.Satiety = ParameterManager.Mood = 50;
+            Run("wait 1");
+            float ticks = MathF.Round((ParameterManager.Energy - 50) / energy);
+            Assert.InRange(ticks, 1, 2);
+            Assert.Equal(50 + satiety * ticks, ParameterManager.Satiety, 4);
+            Assert.Equal(50 + mood * ticks, ParameterManager.Mood, 4);
+        }
 
         Run("pause");
         string saved = File.ReadAllLines(Prefs).Single(l => l.StartsWith("Satiety\t")).Split('\t')[2];
-        Assert.InRange(float.Parse(saved), 54.985f, 54.999f);
+        Assert.Equal(ParameterManager.Satiety, float.Parse(saved), 2);
     }
 
     [Fact]
@@ -35,6 +44,16 @@ public class RoomJobTests : GameTest
         Assert.InRange(reward, 1, 2);
         Assert.Equal(reward, Scenes.Foods.Concat(Scenes.Potions).Sum(item => PlayerPrefs.GetInt(item)));
         Assert.Contains("♪ newLevelSound0", Printed());
+
+        Run("close Canvas/LevelUp");
+        Assert.True(Find("Canvas/Bar").activeSelf);
+        foreach (var (level, pay) in new[] { (31, 300), (30, 200), (20, 100), (10, 50) })
+        {
+            ParameterManager.Level = level;
+            int coins = ParameterManager.Coins;
+            Run("open Canvas/LevelUp", "close Canvas/LevelUp");
+            Assert.Equal(coins + pay, ParameterManager.Coins);
+        }
     }
 
     [Fact]
@@ -127,9 +146,9 @@ public class RoomJobTests : GameTest
     {
         Run("open Canvas/Bath", "Room/Fox OnTriggerEnter2D Canvas/Bath/Soap");
         Assert.Contains("animation_fox_touching", Skeleton);
-        Run("Canvas/Bath/Soap IncreaseTimer 1", "Canvas/Bath/Soap OnTriggerStay2D Room/Fox");
+        Run("Canvas/Bath/Soap IncreaseTimer 1", "Canvas/Bath/Soap OnTriggerStay2D Room/Fox", "Canvas/Bath/Soap IncreaseTimer 1", "Canvas/Bath/Soap OnTriggerStay2D Room/Fox");
         var bubble = Get<SpriteRenderer>("Room/Bubble(Clone)");
-        Assert.Contains("♪ soapingSound", Printed());
+        Assert.Matches("♪ soapingSound1\\r?\\n♪ soapingSound0", Printed());
         float alpha = bubble.color.a, hygiene = ParameterManager.Hygiene;
         Run("Room/Bubble(Clone) OnTriggerStay2D Canvas/Bath/Soap");
         Assert.True(bubble.color.a < alpha && ParameterManager.Hygiene > hygiene);

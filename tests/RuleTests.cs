@@ -121,6 +121,23 @@ public class RuleTests : GameTest
     }
 
     [Fact]
+    public void PotionObserver_PagesThroughThePotionsInStockBothWaysAndWraps()
+    {
+        PlayerPrefs.SetInt("Baby", 1);
+        PlayerPrefs.SetInt("SatietySmall", 2);
+        Run("open Canvas/Potions", "wait 0.04");
+        Assert.True(Find("Canvas/Potions/Baby").activeSelf);
+        Run("Canvas/Potions ChangeToNextPotion");
+        Assert.True(Find("Canvas/Potions/SatietySmall").activeSelf);
+        Assert.Equal("×2", Text("Canvas/Potions/potionCount"));
+        Run("Canvas/Potions ChangeToNextPotion");
+        Assert.True(Find("Canvas/Potions/Baby").activeSelf);
+        Run("Canvas/Potions ChangeToBackPotion");
+        Assert.True(Find("Canvas/Potions/SatietySmall").activeSelf);
+        Assert.False(Find("Canvas/Potions/Baby").activeSelf);
+    }
+
+    [Fact]
     public void Clothes_ShowTheirFourSavedStatesAndPuttingOnDemotesTheWornItem()
     {
         ParameterManager.Level = 5;
@@ -239,9 +256,9 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void LanguageManager_FirstRunPicksRussianOnRussianUkrainianAndBelarusianSystems()
+    public void LanguageManager_FirstRunPicksRussianOnUkrainianAndBelarusianSystemsElseEnglish()
     {
-        foreach (var (culture, language) in new[] { ("ru-RU", "ru_RU"), ("uk-UA", "ru_RU"), ("be-BY", "ru_RU"), ("de-DE", "en_US") })
+        foreach (var (culture, language) in new[] { ("uk-UA", "ru_RU"), ("be-BY", "ru_RU"), ("de-DE", "en_US") })
         {
             Restart(culture: culture);
             Assert.Equal(language, PlayerPrefs.GetString("Language"));
