@@ -97,21 +97,27 @@ public class RuleTests : GameTest
         Assert.True(Flashed("MoodIcon"));
     }
 
+    /// <summary>With two items in stock the panel shows the first, pages forward and back, and wraps both ways.</summary>
+    private static void PagesAndWraps(string panel, string kind, string first, string second)
+    {
+        PlayerPrefs.SetInt(first, 1);
+        PlayerPrefs.SetInt(second, 2);
+        Run("open " + panel, "wait 0.04");
+        Assert.True(Find(panel + "/" + first).activeSelf);
+        Run($"{panel} ChangeToNext{kind}");
+        Assert.True(Find(panel + "/" + second).activeSelf);
+        Assert.Equal("×2", Text($"{panel}/{kind.ToLowerInvariant()}Count"));
+        Run($"{panel} ChangeToNext{kind}");
+        Assert.True(Find(panel + "/" + first).activeSelf);
+        Run($"{panel} ChangeToBack{kind}");
+        Assert.True(Find(panel + "/" + second).activeSelf);
+        Assert.False(Find(panel + "/" + first).activeSelf);
+    }
+
     [Fact]
     public void FoodObserver_WrapsAcrossCategoriesBothWaysAndShowsTheEmptyPlaceholder()
     {
-        PlayerPrefs.SetInt("Bread", 1);
-        PlayerPrefs.SetInt("WhiteChocolate", 2);
-        Run("open Canvas/Feeding", "wait 0.04");
-        Assert.True(Find("Canvas/Feeding/Bread").activeSelf);
-        Run("Canvas/Feeding ChangeToNextFood");
-        Assert.True(Find("Canvas/Feeding/WhiteChocolate").activeSelf);
-        Assert.Equal("×2", Text("Canvas/Feeding/foodCount"));
-        Run("Canvas/Feeding ChangeToNextFood");
-        Assert.True(Find("Canvas/Feeding/Bread").activeSelf);
-        Run("Canvas/Feeding ChangeToBackFood");
-        Assert.True(Find("Canvas/Feeding/WhiteChocolate").activeSelf);
-        Assert.False(Find("Canvas/Feeding/Bread").activeSelf);
+        PagesAndWraps("Canvas/Feeding", "Food", "Bread", "WhiteChocolate");
 
         PlayerPrefs.SetInt("Bread", 0);
         PlayerPrefs.SetInt("WhiteChocolate", 0);
@@ -123,18 +129,7 @@ public class RuleTests : GameTest
     [Fact]
     public void PotionObserver_PagesThroughThePotionsInStockBothWaysAndWraps()
     {
-        PlayerPrefs.SetInt("Baby", 1);
-        PlayerPrefs.SetInt("SatietySmall", 2);
-        Run("open Canvas/Potions", "wait 0.04");
-        Assert.True(Find("Canvas/Potions/Baby").activeSelf);
-        Run("Canvas/Potions ChangeToNextPotion");
-        Assert.True(Find("Canvas/Potions/SatietySmall").activeSelf);
-        Assert.Equal("×2", Text("Canvas/Potions/potionCount"));
-        Run("Canvas/Potions ChangeToNextPotion");
-        Assert.True(Find("Canvas/Potions/Baby").activeSelf);
-        Run("Canvas/Potions ChangeToBackPotion");
-        Assert.True(Find("Canvas/Potions/SatietySmall").activeSelf);
-        Assert.False(Find("Canvas/Potions/Baby").activeSelf);
+        PagesAndWraps("Canvas/Potions", "Potion", "Baby", "SatietySmall");
     }
 
     [Fact]
