@@ -27,6 +27,7 @@ public static class Scenes
 
     public static IEnumerable<XElement> Items(string list) => shop.Element(list).Elements("component");
     public static string[] Foods => Items("food").Select(e => e.Value).ToArray();
+    private static IEnumerable<string> FoodsIn(int category) => Foods.Skip(category * 8).Take(8);
     public static string[] Potions => Items("potion").Select(e => e.Value).ToArray();
 
     /// <summary>Starts the game with its PlayerPrefs file: loads the room and runs its first frame.</summary>
@@ -256,7 +257,7 @@ public static class Scenes
             var category = Child(foodTab.transform, Categories[c]);
             catalogLabels.Add(Add<Text>(category, "Label"));
             var names = new List<Text>();
-            foreach (string food in foods.Skip(c * 8).Take(8))
+            foreach (string food in FoodsIn(c))
             {
                 var item = Child(category.transform, food);
                 var buy = item.AddComponent<Buy>();
@@ -353,7 +354,7 @@ public static class Scenes
         foodObserver.withoutFood = Child(feeding, "Empty", false);
         for (int c = 0; c < Categories.Length; c++)
         {
-            GameObject[] items = foods.Skip(c * 8).Take(8).Select(food =>
+            GameObject[] items = FoodsIn(c).Select(food =>
             {
                 var item = Child(feeding.transform, food, false);
                 var eat = item.AddComponent<NumberFood>();
