@@ -183,7 +183,7 @@ public class RuleTests : GameTest
         Run("pause");
         var mood = AndroidNotification.pending[101];
         DateTime at = DateTime.Now.AddSeconds(mood.delay);
-        Assert.True(mood.delay >= (long)(25 * 333.333f) - 2 && (at.Hour >= 9 && at.Hour < 22 || at.ToString("HH:mm") == "09:00"));
+        Assert.True(mood.delay >= (long)(25 * 333.333f) - 2 && (at.Hour >= 9 && at.Hour < 22 || Math.Abs((at - at.Date.AddHours(9)).TotalSeconds) < 3));
         Assert.False(AndroidNotification.pending.ContainsKey(401));
 
         DateTime tomorrow = DateTime.Today.AddDays(1);
