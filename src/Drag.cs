@@ -16,9 +16,9 @@ public class Drag : MonoBehaviour
 
 	private void OnMouseDrag()
 	{
-		// Passing the object's own z as the depth keeps the dragged object at its current distance
-		// along the camera axis.
-		base.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, base.transform.position.z));
+		// Passing the object's distance from the camera as the depth keeps the dragged object at its
+		// own z.
+		base.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, base.transform.position.z - Camera.main.transform.position.z));
 	}
 
 	private void OnMouseUp()

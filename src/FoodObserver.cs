@@ -193,13 +193,13 @@ public class FoodObserver : MonoBehaviour
 				ChangeToBackFood();
 			}
 		}
-		// Before the start of a category, setting the index to Length makes the decrement in the
-		// recursive call land on the next category's last element.
+		// Before the start of a category, setting the index to the previous category's Length makes
+		// the decrement in the recursive call land on its last element.
 		if (indexFood == -1)
 		{
-			indexFood = tempArrayFoods.Length;
 			indexArray--;
 			ChangeFoodsArray(indexArray);
+			indexFood = tempArrayFoods.Length;
 			ChangeToBackFood();
 		}
 	}

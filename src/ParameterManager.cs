@@ -166,7 +166,7 @@ public class ParameterManager : MonoBehaviour
         {
             if (component.Value == Name)
             {
-                temp = float.Parse(component.Attribute(Attribute).Value);
+                temp = float.Parse(component.Attribute(Attribute).Value, System.Globalization.CultureInfo.InvariantCulture);
             }
         }
         return temp;

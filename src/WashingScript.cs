@@ -18,7 +18,7 @@ public class WashingScript : MonoBehaviour {
 		
 	}
 
-    private void Start()
+    private void Awake()
     {
         startRotation = transform.localRotation;
     }

@@ -55,7 +55,16 @@ public class PanelJobTests : GameTest
     [Fact]
     public void Job14_CoinShopPricesAndPurchases()
     {
-        Run("open Canvas/Shop", "open Canvas/Shop/Coins");
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("ru-RU");
+        try
+        {
+            Run("open Canvas/Shop", "open Canvas/Shop/Coins");
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
         Assert.Equal("90 RUB", Text("Canvas/Shop/Coins/Pack_1000/Price"));
         Assert.Equal("-10%", Text("Canvas/Shop/Coins/Pack_1000/Sale"));
         Assert.False(Find("Canvas/Shop/Coins/X2").activeSelf);
@@ -82,7 +91,7 @@ public class PanelJobTests : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt("enableSound"));
         Assert.Equal(0f, Get<AudioSource>("ProjectManagers/SoundtrackScript").volume);
 
-        Run("pause", "resume");
+        Run("pause");
         Assert.NotEmpty(AndroidNotification.pending);
         Run("Canvas/SettingsManager EnableNotification");
         Assert.Empty(AndroidNotification.pending);

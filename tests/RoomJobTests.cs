@@ -101,6 +101,8 @@ public class RoomJobTests : GameTest
 
         float satiety = ParameterManager.Satiety + ParameterManager.HasFoodToInt("Apple", "satiety");
         Printed();
+        Run("mouse 100 200", "Canvas/Feeding/Apple OnMouseDrag");
+        Assert.Equal(0f, Find("Canvas/Feeding/Apple").transform.position.z);
         Run("Canvas/Feeding/Apple OnTriggerStay2D Room/Fox", "Canvas/Feeding/Apple OnMouseUp");
 
         Assert.InRange(ParameterManager.Satiety, satiety - 0.01f, satiety);
@@ -163,6 +165,8 @@ public class RoomJobTests : GameTest
 
         Run("close Canvas/Bath");
         Assert.Empty(EngineLoop.Find("Room/Bubble(Clone)", true));
+        Run("open Canvas/Bath");
+        Assert.Equal(Quaternion.identity, Find("Canvas/Bath/Bucket").transform.localRotation);
     }
 
     [Fact]
