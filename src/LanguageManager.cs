@@ -71,6 +71,7 @@ public class LanguageManager : MonoBehaviour
         }
 
         jsonText = reader.text;
+        reader.Dispose();
 
         // Replaces the shared static container, so any code holding the old instance keeps the
         // previous language.

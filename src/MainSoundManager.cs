@@ -284,7 +284,8 @@ public class MainSoundManager : MonoBehaviour
 
             if (play)
             {
-                if (!mainSource.isPlaying)
+                // A one-shot chew or caress clip gives way to the loop, so the request is not lost.
+                if (!mainSource.isPlaying || !mainSource.loop)
                 {
                     mainSource.clip = sleepingSounds[0];
                     mainSource.loop = true;

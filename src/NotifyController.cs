@@ -89,7 +89,12 @@ public class NotifyController : MonoBehaviour
         
 
         /*Вызовет Метод только после запуска игры*/
-        if (pauseAfterStart && PlayerPrefs.GetInt("enableNotification", 1) == 1)
+        // Coming back to the game clears what the pause scheduled, as a start does.
+        if (pauseAfterStart && !pause)
+        {
+            CancelAllNotifications();
+        }
+        else if (pauseAfterStart && PlayerPrefs.GetInt("enableNotification", 1) == 1)
         {
             MoodNotification();  // MoodNotification 方法通知心情状态
             EnergyNotification(ParameterManager.Sleep); // EnergyNotification 方法通知精力状态

@@ -68,9 +68,9 @@ public class NumberFood : MonoBehaviour
             ParameterManager.Hygiene += ParameterManager.HasFoodToInt(gameObject.name, "hygiene");
 
            
-            // Feeding once satiety is 99 or more gives experience scaled by counter, and counter
-            // grows with each such meal. A normal meal resets counter to 1.
-            if (ParameterManager.Satiety >= 99)
+            // Feeding once satiety is 99 or more before the meal gives experience scaled by counter,
+            // and counter grows with each such meal. A normal meal resets counter to 1.
+            if (ParameterManager.Satiety - ParameterManager.HasFoodToInt(gameObject.name, "satiety") >= 99)
             {
                 ParameterManager.Experience += ParameterManager.ExperienceForAction(counter);
                 counter++;

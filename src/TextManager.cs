@@ -114,6 +114,11 @@ public class TextManager : MonoBehaviour {
 			miniGames[i].text = LanguageManager.textContainer.miniGames[i];
 		}
 
+		for (int i = 0; i < exitMenu.Length; i++)
+		{
+			exitMenu[i].text = LanguageManager.textContainer.exitMenu[i];
+		}
+
 		// Buy, potion and block texts share static titles, so those statics are set before each
 		// item refreshes.
 		UpdateBuyTextsLanguage();

@@ -151,12 +151,14 @@ namespace UnityEngine
     }
 
     /// <summary>Reads a local file at once.</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         public readonly string text;
         public bool isDone => true;
 
         public WWW(string url) => text = File.ReadAllText(url);
+
+        public void Dispose() { }
     }
 
     public static class JsonUtility
