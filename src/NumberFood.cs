@@ -61,6 +61,7 @@ public class NumberFood : MonoBehaviour
         // Does nothing when the stock is zero. Each meal costs one from stock.
         if (DataSaver.GetValueToInt(gameObject.name) != 0)
         {
+            float satietyBefore = ParameterManager.Satiety;
             ParameterManager.Satiety += ParameterManager.HasFoodToInt(gameObject.name, "satiety");
             ParameterManager.Health += ParameterManager.HasFoodToInt(gameObject.name, "health");
             ParameterManager.Energy += ParameterManager.HasFoodToInt(gameObject.name, "energy");
@@ -70,7 +71,7 @@ public class NumberFood : MonoBehaviour
            
             // Feeding once satiety is 99 or more before the meal gives experience scaled by counter,
             // and counter grows with each such meal. A normal meal resets counter to 1.
-            if (ParameterManager.Satiety - ParameterManager.HasFoodToInt(gameObject.name, "satiety") >= 99)
+            if (satietyBefore >= 99)
             {
                 ParameterManager.Experience += ParameterManager.ExperienceForAction(counter);
                 counter++;
