@@ -472,9 +472,9 @@ public static class Scenes
         var newFoods = Add<OpenLevelElement>(levelUp, "NewFoods");
         newFoods.newElementText = Child(newFoods, "NewText", false);
         newFoods.Elements = foods.Select(f => Child(newFoods, f, false)).ToArray();
-        var newClothes = Add<UnlockСlothing>(levelUp, "NewClothes");
+        var newClothes = Add<UnlockClothing>(levelUp, "NewClothes");
         newClothes.newElementText = Child(newClothes, "NewText", false);
-        newClothes.AllClothing = clothes.Select(c => new Сlothing { IconClothing = Child(newClothes, c.name, false), OpenLevel = c.levelUnlock }).ToArray();
+        newClothes.AllClothing = clothes.Select(c => new Clothing { IconClothing = Child(newClothes, c.name, false), OpenLevel = c.levelUnlock }).ToArray();
         canvasManager.zeroCanvas = room;
         canvasManager.firstCanvas = menu;
         canvasManager.LevelUpCanvas = levelUp;

@@ -1,33 +1,33 @@
 using UnityEngine;
 
 [System.Serializable]
-public class Сlothing
+public class Clothing
 {
 	public GameObject IconClothing;
 	public int OpenLevel;
 }
 
 [System.Serializable]
-public class UnlockСlothing : MonoBehaviour 
+public class UnlockClothing : MonoBehaviour 
 {
 	public GameObject newElementText;
-	public Сlothing[] AllClothing;
+	public Clothing[] AllClothing;
 	private void OnEnable() 
 	{
 		// Only items unlocked at exactly the current level are shown; items from earlier levels
 		// stay hidden.
-		foreach(var CurrentСlothing in AllClothing)
+		foreach(var CurrentClothing in AllClothing)
 		{
-		    if(CurrentСlothing.OpenLevel == ParameterManager.Level) 
+		    if(CurrentClothing.OpenLevel == ParameterManager.Level) 
 			{
-				CurrentСlothing.IconClothing.SetActive(true);
+				CurrentClothing.IconClothing.SetActive(true);
 				// The "new" label is turned on if at least one item matches and is never cleared
 				// here.
 				newElementText.SetActive(true);
 			}
 			else
 			{
-				CurrentСlothing.IconClothing.SetActive(false);
+				CurrentClothing.IconClothing.SetActive(false);
 			}
 		}
 	}
@@ -37,9 +37,9 @@ public class UnlockСlothing : MonoBehaviour
 	/// </summary>
 	private void OnDisable() 
 	{
-		foreach(var CurrentСlothing in AllClothing)
+		foreach(var CurrentClothing in AllClothing)
 		{
-			CurrentСlothing.IconClothing.SetActive(false);
+			CurrentClothing.IconClothing.SetActive(false);
 		}
 		newElementText.SetActive(false);
 	}
