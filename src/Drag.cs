@@ -11,24 +11,24 @@ public class Drag : MonoBehaviour
 	private void Start()
 	{
 		// Only x and y are kept; restoring into localPosition sets z to 0.
-		startPosition = base.transform.localPosition;
+		startPosition = transform.localPosition;
 	}
 
 	private void OnMouseDrag()
 	{
 		// Passing the object's distance from the camera as the depth keeps the dragged object at its
 		// own z.
-		base.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, base.transform.position.z - Camera.main.transform.position.z));
+		transform.position = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, transform.position.z - Camera.main.transform.position.z));
 	}
 
 	private void OnMouseUp()
 	{
-		base.transform.localPosition = startPosition;
+		transform.localPosition = startPosition;
 	}
 
 	private void OnDisable()
 	{
 		// Also resets when disabled mid-drag, so the object is back in place when it next appears.
-		base.transform.localPosition = startPosition;
+		transform.localPosition = startPosition;
 	}
 }

@@ -18,7 +18,7 @@ public class ExitMenuScript : MonoBehaviour
 	{
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
-			ApplicationExitPause(pause: true);
+			ApplicationExitPause(true);
 		}
 	}
 
@@ -30,21 +30,21 @@ public class ExitMenuScript : MonoBehaviour
 	{
 		if (pause)
 		{
-			exitMenu.SetActive(value: true);
+			exitMenu.SetActive(true);
 			if (foxCollider != null)
 			{
 				// Turning off the fox collider stops taps reaching the fox while the menu is open.
-				foxCollider.SetActive(value: false);
+				foxCollider.SetActive(false);
 			}
 			Time.timeScale = 0f;
 		}
 		else
 		{
 			Time.timeScale = 1f;
-			exitMenu.SetActive(value: false);
+			exitMenu.SetActive(false);
 			if (foxCollider != null)
 			{
-				foxCollider.SetActive(value: true);
+				foxCollider.SetActive(true);
 			}
 		}
 		if (exitTitle != null)

@@ -50,15 +50,15 @@ public class FoodObserver : MonoBehaviour
 	private void Start()
 	{
 		thisFood = withoutFood;
-		thisFood.SetActive(value: true);
+		thisFood.SetActive(true);
 		tempArrayFoods = breakfastFoods;
 		tempArrayNames = LanguageManager.textContainer.breakfastButtons;
 		// Opens on the first breakfast food if it is in stock, otherwise searches forward.
 		if (DataSaver.GetValueToInt(tempArrayFoods[0].name) != 0)
 		{
-			thisFood.SetActive(value: false);
+			thisFood.SetActive(false);
 			thisFood = tempArrayFoods[0];
-			thisFood.SetActive(value: true);
+			thisFood.SetActive(true);
 			foodChecker = 0;
 			indexArray = 0;
 			indexFood = 0;
@@ -76,9 +76,9 @@ public class FoodObserver : MonoBehaviour
 		{
 			ChangeToNextFood();
 		}
-		else if (base.gameObject.activeSelf && !thisFood.activeInHierarchy && !withoutFood.activeInHierarchy)
+		else if (gameObject.activeSelf && !thisFood.activeInHierarchy && !withoutFood.activeInHierarchy)
 		{
-			thisFood.SetActive(value: true);
+			thisFood.SetActive(true);
 			indexFood--;
 			ChangeToNextFood();
 			ChangeFoodsArray(indexArray);
@@ -110,9 +110,9 @@ public class FoodObserver : MonoBehaviour
 		if (foodChecker > 100)
 		{
 			foodChecker = 0;
-			thisFood.SetActive(value: false);
+			thisFood.SetActive(false);
 			thisFood = withoutFood;
-			thisFood.SetActive(value: true);
+			thisFood.SetActive(true);
 			foodName.text = string.Empty;
 			foodCount.text = string.Empty;
 			return;
@@ -125,9 +125,9 @@ public class FoodObserver : MonoBehaviour
 				if (nameBuyedFood == tempArrayFoods[indexFood].name)
 				{
 					foodChecker = 0;
-					thisFood.SetActive(value: false);
+					thisFood.SetActive(false);
 					thisFood = tempArrayFoods[indexFood];
-					thisFood.SetActive(value: true);
+					thisFood.SetActive(true);
 					foodName.text = tempArrayNames[indexFood];
 					wasBuyed = false;
 				}
@@ -139,9 +139,9 @@ public class FoodObserver : MonoBehaviour
 			else if (DataSaver.GetValueToInt(tempArrayFoods[indexFood].name) != 0)
 			{
 				foodChecker = 0;
-				thisFood.SetActive(value: false);
+				thisFood.SetActive(false);
 				thisFood = tempArrayFoods[indexFood];
-				thisFood.SetActive(value: true);
+				thisFood.SetActive(true);
 				foodName.text = tempArrayNames[indexFood];
 			}
 			else
@@ -170,9 +170,9 @@ public class FoodObserver : MonoBehaviour
 		if (foodChecker < -100)
 		{
 			foodChecker = 0;
-			thisFood.SetActive(value: false);
+			thisFood.SetActive(false);
 			thisFood = withoutFood;
-			thisFood.SetActive(value: true);
+			thisFood.SetActive(true);
 			foodName.text = string.Empty;
 			foodCount.text = string.Empty;
 			return;
@@ -183,9 +183,9 @@ public class FoodObserver : MonoBehaviour
 			if (DataSaver.GetValueToInt(tempArrayFoods[indexFood].name) != 0)
 			{
 				foodChecker = 0;
-				thisFood.SetActive(value: false);
+				thisFood.SetActive(false);
 				thisFood = tempArrayFoods[indexFood];
-				thisFood.SetActive(value: true);
+				thisFood.SetActive(true);
 				foodName.text = tempArrayNames[indexFood];
 			}
 			else

@@ -13,6 +13,6 @@ public class FreezeRotation : MonoBehaviour
 	private void Update()
 	{
 		// Reapplied every frame, which cancels any rotation inherited from a parent.
-		base.transform.rotation = Quaternion.LookRotation(zeroVector);
+		transform.rotation = Quaternion.LookRotation(zeroVector);
 	}
 }

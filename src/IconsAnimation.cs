@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -37,7 +36,7 @@ public class IconsAnimation : MonoBehaviour
 		// Requires an object with buttonTag and a RectTransform in the scene, or this call throws.
 		buttonPosition = GameObject.FindWithTag(buttonTag).GetComponent<RectTransform>().position;
 		// The icon is destroyed after 2 seconds whatever stage the flight has reached.
-		UnityEngine.Object.Destroy(base.gameObject, 2f);
+		Destroy(gameObject, 2f);
 	}
 
 	private void FixedUpdate()
@@ -45,10 +44,10 @@ public class IconsAnimation : MonoBehaviour
 		if (goCenter)
 		{
 			// Moving 10% of the remaining distance each physics step gives an ease-out.
-			base.transform.position = Vector3.Lerp(base.transform.position, targetVector, 0.1f);
-			base.transform.localScale = Vector3.Lerp(base.transform.localScale, targetScale, 0.1f);
+			transform.position = Vector3.Lerp(transform.position, targetVector, 0.1f);
+			transform.localScale = Vector3.Lerp(transform.localScale, targetScale, 0.1f);
 			// The scale approaches 2 but never reaches it, so the switch triggers at 1.7.
-			if (!(base.transform.localScale.x < 1.7f))
+			if (transform.localScale.x >= 1.7f)
 			{
 				goCenter = false;
 				targetScale = new Vector3(0f, 0f, 0f);
@@ -56,8 +55,8 @@ public class IconsAnimation : MonoBehaviour
 		}
 		else
 		{
-			base.transform.position = Vector3.Lerp(base.transform.position, buttonPosition, 0.1f);
-			base.transform.localScale = Vector3.Lerp(base.transform.localScale, targetScale, 0.1f);
+			transform.position = Vector3.Lerp(transform.position, buttonPosition, 0.1f);
+			transform.localScale = Vector3.Lerp(transform.localScale, targetScale, 0.1f);
 		}
 	}
 }
