@@ -55,8 +55,7 @@ public class BubblesMaker : MonoBehaviour
 
     private void OnDisable()
     {
-        var bblScrpts = FindObjectsOfType<BubblesScript>();
-        foreach (var item in bblScrpts)
+        foreach (var item in FindObjectsOfType<BubblesScript>())
         {
             Destroy(item.gameObject);
         }

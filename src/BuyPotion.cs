@@ -34,7 +34,7 @@ public class BuyPotion : MonoBehaviour
     {
         // Potion effects are scaled against 100, so an effect of 50 fills half a bar; negatives go
         // to the De bar.
-        float f = ParameterManager.HasPotion(gameObject.name, "satiety") / 100f + 0;
+        float f = ParameterManager.HasPotion(gameObject.name, "satiety") / 100f;
         if (f > 0)
         {
             Satiety.fillAmount = f;
@@ -44,7 +44,7 @@ public class BuyPotion : MonoBehaviour
             DeSatiety.fillAmount = Mathf.Abs(f);
         }
 
-        f = ParameterManager.HasPotion(gameObject.name, "health") / 100f + 0;
+        f = ParameterManager.HasPotion(gameObject.name, "health") / 100f;
         if (f > 0)
         {
             Health.fillAmount = f;
@@ -54,7 +54,7 @@ public class BuyPotion : MonoBehaviour
             DeHealth.fillAmount = Mathf.Abs(f);
         }
 
-        f = ParameterManager.HasPotion(gameObject.name, "energy") / 100f + 0;
+        f = ParameterManager.HasPotion(gameObject.name, "energy") / 100f;
         if (f > 0)
         {
             Energy.fillAmount = f;
@@ -64,7 +64,7 @@ public class BuyPotion : MonoBehaviour
             DeEnergy.fillAmount = Mathf.Abs(f);
         }
 
-        f = ParameterManager.HasPotion(gameObject.name, "mood") / 100f + 0;
+        f = ParameterManager.HasPotion(gameObject.name, "mood") / 100f;
         if (f > 0)
         {
             Mood.fillAmount = f;

@@ -10,10 +10,9 @@ public class DoubleGame : MonoBehaviour
 	/// </summary>
 	private void OnEnable()
 	{
-		GameObject[] array = doubleGameIcons;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < doubleGameIcons.Length; i++)
 		{
-			array[i].SetActive(MiniGameManager.doubleGame);
+			doubleGameIcons[i].SetActive(MiniGameManager.doubleGame);
 		}
 	}
 }

@@ -213,8 +213,7 @@ public class FoksSpineController : MonoBehaviour
 
 	public void CheckingClothes()
 	{
-		string[] array = clothesSlots;
-		foreach (string text in array)
+		foreach (string text in clothesSlots)
 		{
 			// "none" is the fallback for a slot with no saved clothing; any other stored string is
 			// used as the attachment name.

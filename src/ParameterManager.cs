@@ -223,13 +223,12 @@ public class ParameterManager : MonoBehaviour
     {
         if (PlayerPrefs.HasKey("Year"))
         {
-            int tempYear = PlayerPrefs.GetInt("Year");
-            int tempMonth = PlayerPrefs.GetInt("Month");
-            int tempDay = PlayerPrefs.GetInt("Day");
-            int tempHour = PlayerPrefs.GetInt("Hour");
-            int tempMinute = PlayerPrefs.GetInt("Minute");
-            int tempSecond = PlayerPrefs.GetInt("Second");
-            CurrentDate = new System.DateTime(tempYear, tempMonth, tempDay, tempHour, tempMinute, tempSecond);
+            CurrentDate = new System.DateTime(PlayerPrefs.GetInt("Year"),
+                                              PlayerPrefs.GetInt("Month"),
+                                              PlayerPrefs.GetInt("Day"),
+                                              PlayerPrefs.GetInt("Hour"),
+                                              PlayerPrefs.GetInt("Minute"),
+                                              PlayerPrefs.GetInt("Second"));
         }
         else
         {
@@ -273,18 +272,12 @@ public class ParameterManager : MonoBehaviour
 
     private void EntryDate()
     {
-        int tempYear = CurrentDate.Year;
-        int tempMonth = CurrentDate.Month;
-        int tempDay = CurrentDate.Day;
-        int tempHour = CurrentDate.Hour;
-        int tempMinute = CurrentDate.Minute;
-        int tempSecond = CurrentDate.Second;
-        PlayerPrefs.SetInt("Year", tempYear);
-        PlayerPrefs.SetInt("Month", tempMonth);
-        PlayerPrefs.SetInt("Day", tempDay);
-        PlayerPrefs.SetInt("Hour", tempHour);
-        PlayerPrefs.SetInt("Minute", tempMinute);
-        PlayerPrefs.SetInt("Second", tempSecond);
+        PlayerPrefs.SetInt("Year", CurrentDate.Year);
+        PlayerPrefs.SetInt("Month", CurrentDate.Month);
+        PlayerPrefs.SetInt("Day", CurrentDate.Day);
+        PlayerPrefs.SetInt("Hour", CurrentDate.Hour);
+        PlayerPrefs.SetInt("Minute", CurrentDate.Minute);
+        PlayerPrefs.SetInt("Second", CurrentDate.Second);
     }
     #endregion
 
@@ -296,7 +289,7 @@ public class ParameterManager : MonoBehaviour
         IndexHygiene = Hygiene / MaxHygiene;
         IndexSatiety = Satiety / MaxSatiety;
         IndexMood = Mood / MaxMood;
-        IndexExperience = 1 - (float)(MaxExperience - MinExperience - (Experience - MinExperience)) / (float)(MaxExperience - MinExperience);
+        IndexExperience = 1 - (float)(MaxExperience - MinExperience - (Experience - MinExperience)) / (MaxExperience - MinExperience);
         if (IndexExperience > 1)
             IndexExperience = 1;
     }

@@ -84,7 +84,7 @@ public class SettingsManager : MonoBehaviour {
 		ChangeColorButton();
 		PlayerPrefs.SetInt("enableNotification", enableNotification);
 		// The OneSignal push subscription follows the same on/off flag.
-		OneSignal.SetSubscription(enableNotification == 1 ? true : false);
+		OneSignal.SetSubscription(enableNotification == 1);
 	}
 
 	/// <summary>

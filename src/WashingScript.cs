@@ -28,7 +28,7 @@ public class WashingScript : MonoBehaviour {
         transform.Rotate(0, 0, angleZ);
         // Negative angles play the washing sound and non-negative ones stop or change it, as
         // chosen by the flag.
-        MainSoundManager.MakeWashingSound(angleZ < 0 ? true : false);
+        MainSoundManager.MakeWashingSound(angleZ < 0);
     }
 
     /// <summary>
