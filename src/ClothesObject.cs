@@ -48,7 +48,7 @@ public class ClothesObject : MonoBehaviour
 
         if (itemIndex == 2)
         {
-            GetComponent<Image>().color = new Color(1f, 1f, 1f);
+            GetComponent<Image>().color = Color.white;
 
             locked = false;
             buyed = false;
@@ -57,7 +57,7 @@ public class ClothesObject : MonoBehaviour
 
         if (itemIndex == 1)
         {
-            GetComponent<Image>().color = new Color(1f, 1f, 1f);
+            GetComponent<Image>().color = Color.white;
 
             locked = false;
             buyed = true;
@@ -66,7 +66,7 @@ public class ClothesObject : MonoBehaviour
 
         if (itemIndex == 0)
         {
-            GetComponent<Image>().color = new Color(1f, 1f, 1f);
+            GetComponent<Image>().color = Color.white;
 
             locked = false;
             buyed = true;

@@ -118,7 +118,7 @@ public class ClothesScroll : MonoBehaviour
         }
         else
         {
-            contentObjects[contentIndex].GetComponent<Image>().color = new Color(1f, 1f, 1f);
+            contentObjects[contentIndex].GetComponent<Image>().color = Color.white;
             contentObjects[contentIndex].levelOpen.SetActive(false);
         }
 

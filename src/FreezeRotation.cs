@@ -7,7 +7,7 @@ public class FreezeRotation : MonoBehaviour
 	private void Start()
 	{
 		// Looking along world +z with the default up vector gives the identity rotation.
-		zeroVector = new Vector3(0f, 0f, 1f);
+		zeroVector = Vector3.forward;
 	}
 
 	private void Update()

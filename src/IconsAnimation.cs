@@ -50,7 +50,7 @@ public class IconsAnimation : MonoBehaviour
 			if (transform.localScale.x >= 1.7f)
 			{
 				goCenter = false;
-				targetScale = new Vector3(0f, 0f, 0f);
+				targetScale = Vector3.zero;
 			}
 		}
 		else
