@@ -12,9 +12,9 @@ public class BayCoin : MonoBehaviour
     public static bool byed = false;
     public string packIdGooglePlay;
     float coin;
-    float pr;
-    float k;
-    float SalePrice;
+    float packPrice;
+    float coinCoefficient;
+    float SalePercent;
     float CoinPrice;
     public Transform roomTransform;
     public GameObject iconsPrefab;
@@ -29,23 +29,23 @@ public class BayCoin : MonoBehaviour
         {
             this.gameObject.SetActive(false);
         }
-        k = ParameterManager.HasCoeff("CoinInRUB", "coefficient");
+        coinCoefficient = ParameterManager.HasCoeff("CoinInRUB", "coefficient");
         coin = ParameterManager.HasCoin(this.gameObject.name, "coins");
-        pr = ParameterManager.HasCoin(this.gameObject.name, "RUB");
-        CoinPrice = k * coin;
+        packPrice = ParameterManager.HasCoin(this.gameObject.name, "RUB");
+        CoinPrice = coinCoefficient * coin;
         // A zero CoinPrice is excluded here, so the percentage below never divides by zero. Prices
         // are compared as exact floats.
-        if (CoinPrice == pr || CoinPrice == 0||this.gameObject.name== "DisablingAdvertising")
+        if (CoinPrice == packPrice || CoinPrice == 0||this.gameObject.name== "DisablingAdvertising")
         {
             SaleImage.SetActive(false);
         }
         else
         {
             SaleImage.SetActive(true);
-            // Example: k 2 and 100 coins give CoinPrice 200. With pr 150 this is (50*100)/200 =
-            // 25, shown as "-25%". The int cast drops any fraction.
-            SalePrice = ((CoinPrice - pr) * 100) / (CoinPrice);
-            Sale.text = "-" + (int)SalePrice + "%";
+            // Example: coinCoefficient 2 and 100 coins give CoinPrice 200. With packPrice 150 this is
+            // (50*100)/200 = 25, shown as "-25%". The int cast drops any fraction.
+            SalePercent = ((CoinPrice - packPrice) * 100) / (CoinPrice);
+            Sale.text = "-" + (int)SalePercent + "%";
         }
         // packsPrices must already hold packIdGooglePlay, or the lookup throws
         // KeyNotFoundException.

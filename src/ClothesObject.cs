@@ -27,9 +27,9 @@ public class ClothesObject : MonoBehaviour
     private void OnEnable()
     {
         // States: 3 locked (default), 2 unlocked, 1 bought, 0 worn.
-        int itemIndex = PlayerPrefs.GetInt(attachmentName, 3);
+        int itemState = PlayerPrefs.GetInt(attachmentName, 3);
 
-        if (itemIndex == 3)
+        if (itemState == 3)
         {
             GetComponent<Image>().color = new Color(0.7f, 0.7f, 0.7f);
 
@@ -41,12 +41,12 @@ public class ClothesObject : MonoBehaviour
             // block below in the same call.
             if (levelUnlock <= ParameterManager.Level)
             {
-                itemIndex = 2;
+                itemState = 2;
                 PlayerPrefs.SetInt(attachmentName, 2);
             }
         }
 
-        if (itemIndex == 2)
+        if (itemState == 2)
         {
             GetComponent<Image>().color = Color.white;
 
@@ -55,7 +55,7 @@ public class ClothesObject : MonoBehaviour
             isPutOn = false;
         }
 
-        if (itemIndex == 1)
+        if (itemState == 1)
         {
             GetComponent<Image>().color = Color.white;
 
@@ -64,7 +64,7 @@ public class ClothesObject : MonoBehaviour
             isPutOn = false;
         }
 
-        if (itemIndex == 0)
+        if (itemState == 0)
         {
             GetComponent<Image>().color = Color.white;
 

@@ -80,7 +80,7 @@ public class ClothesScroll : MonoBehaviour
         ChangeIndexPosition(Mathf.RoundToInt(-scrollContent.transform.localPosition.x/260));
     }
 
-    float scaleIncreaser;
+    float scaleReduction;
 
     public void ChangeIndexPosition(int index)
     {
@@ -103,8 +103,8 @@ public class ClothesScroll : MonoBehaviour
 
         // Shrinks items off center by up to 30%; 390 units off center reaches the cap, e.g. 130
         // off gives 0.33, capped to 0.3 and scale 0.7.
-        scaleIncreaser = Mathf.Min(0.3f, Mathf.Abs(contentIndex * 260 + scrollContent.localPosition.x) / 390);
-        contentObjects[contentIndex].transform.localScale = new Vector3(1 - scaleIncreaser, 1 - scaleIncreaser, 1 - scaleIncreaser);
+        scaleReduction = Mathf.Min(0.3f, Mathf.Abs(contentIndex * 260 + scrollContent.localPosition.x) / 390);
+        contentObjects[contentIndex].transform.localScale = new Vector3(1 - scaleReduction, 1 - scaleReduction, 1 - scaleReduction);
 
         // Buttons: 0 put on, 1 take off, 2 open, 3 buy.
         actionButtons[0].SetActive(contentObjects[contentIndex].buyed && !contentObjects[contentIndex].isPutOn);

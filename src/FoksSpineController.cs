@@ -213,17 +213,17 @@ public class FoksSpineController : MonoBehaviour
 
 	public void CheckingClothes()
 	{
-		foreach (string text in clothesSlots)
+		foreach (string clothesSlot in clothesSlots)
 		{
 			// "none" is the fallback for a slot with no saved clothing; any other stored string is
 			// used as the attachment name.
-			if (PlayerPrefs.GetString(text, "none") != "none")
+			if (PlayerPrefs.GetString(clothesSlot, "none") != "none")
 			{
-				foksSkeleton.Skeleton.SetAttachment(text, PlayerPrefs.GetString(text));
+				foksSkeleton.Skeleton.SetAttachment(clothesSlot, PlayerPrefs.GetString(clothesSlot));
 			}
 			else
 			{
-				foksSkeleton.Skeleton.FindSlot(text).Attachment = null;
+				foksSkeleton.Skeleton.FindSlot(clothesSlot).Attachment = null;
 			}
 		}
 	}

@@ -116,8 +116,8 @@ public class ParameterManager : MonoBehaviour
     #region XML
     private void ConnectXML()
     {
-        TextAsset tempTA = Resources.Load("DataBase", typeof(TextAsset)) as TextAsset;
-        Data = XDocument.Parse(tempTA.text);
+        TextAsset dataBaseAsset = Resources.Load("DataBase", typeof(TextAsset)) as TextAsset;
+        Data = XDocument.Parse(dataBaseAsset.text);
     }
 
     public static int HasFoodToInt(string Name, string Attribute)

@@ -16,7 +16,7 @@ public class ScoresObserver : MonoBehaviour {
 	/// Only the first instance survives scene loads; later copies destroy themselves before
 	/// touching the records.
 	/// </summary>
-	private static ScoresObserver miniGameInstance;
+	private static ScoresObserver scoresObserverInstance;
 
 	public ScoresObserver ()
 	{
@@ -27,9 +27,9 @@ public class ScoresObserver : MonoBehaviour {
 	/// The records are read once, by the surviving instance; a missing PlayerPrefs key reads as 0.
 	/// </summary>
 	private void Start() {
-		if(miniGameInstance == null)
+		if(scoresObserverInstance == null)
         {
-            miniGameInstance = this;
+            scoresObserverInstance = this;
             DontDestroyOnLoad(gameObject);
         }
         else
